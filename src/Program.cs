@@ -82,7 +82,7 @@ namespace createshortcutfortvsu
             bool isError = false;
             try
             {
-                String resolution = String.Empty;
+                String addressWidth = String.Empty;
                 ConnectionOptions oConn = new ConnectionOptions();
                 ManagementScope oMs = new ManagementScope(@"\\localhost", oConn);
                 ObjectQuery oQuery = new ObjectQuery("select AddressWidth from Win32_Processor");
@@ -91,12 +91,12 @@ namespace createshortcutfortvsu
                 foreach (ManagementObject oReturn in oReturnCollection)
                 {
                     // With several processors the last one read decides.
-                    resolution = oReturn["AddressWidth"].ToString();
+                    addressWidth = oReturn["AddressWidth"].ToString();
                 }
 
                 // Only the exact text "32" gives 32-bit, so an empty result or any other width is
                 // treated as 64-bit.
-                if (resolution == "32")
+                if (addressWidth == "32")
                 {
                     bis64bit = false;
                 }
